@@ -1,0 +1,7 @@
+namespace IdentityApiModel.Login
+{
+    public class SignInResponseModel
+    {
+        public string Token { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace IdentityApiModel.MojeBRAMELOR
+{
+    public class ActivateCardModel
+    {
+        [Required] public string Hash { get; set; }
+    }
+}

@@ -1,0 +1,21 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace IdentityApiModel.MojeBRAMELOR
+{
+    public class CreateLinkModel
+    {
+        [Required] public string Username { get; set; }
+
+        [Required] public string Hash { get; set; }
+
+        [Required] public string PIN { get; set; }
+
+        public bool ConsentGeneral { get; set; }
+
+        public bool ConsentMarketing { get; set; }
+
+        public bool ConsentIdentity { get; set; }
+
+        public string Source { get; set; }
+    }
+}

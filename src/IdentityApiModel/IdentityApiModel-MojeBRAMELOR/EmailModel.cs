@@ -1,0 +1,7 @@
+namespace IdentityApiModel.MojeBRAMELOR
+{
+    public class EmailModel
+    {
+        public string Email { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace IdentityApiModel.MojeBRAMELOR
+{
+    public class OnboardingRequestModel
+    {
+        public string Hash { get; set; }
+
+        public string CurrentUser { get; set; }
+
+        public bool IsFormPost { get; set; }
+    }
+}

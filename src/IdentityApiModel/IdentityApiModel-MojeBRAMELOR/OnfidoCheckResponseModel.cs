@@ -1,0 +1,7 @@
+namespace IdentityApiModel.MojeBRAMELOR
+{
+    public class OnfidoCheckResponseModel
+    {
+        public bool IsWaitState { get; set; }
+    }
+}

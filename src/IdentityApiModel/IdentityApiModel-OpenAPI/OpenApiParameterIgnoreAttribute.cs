@@ -1,0 +1,8 @@
+using System;
+
+namespace IdentityApiModel.OpenAPI
+{
+    public class OpenApiParameterIgnoreAttribute : Attribute
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace IdentityApiModel.Patients
+{
+    public class UpgradeToLightResponseModel
+    {
+        public long PatientId { get; set; }
+    }
+}

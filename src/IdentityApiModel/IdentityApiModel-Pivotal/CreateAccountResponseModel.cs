@@ -1,0 +1,7 @@
+namespace IdentityApiModel.Pivotal
+{
+    public class CreateAccountResponseModel
+    {
+        public string AccountId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace IdentityApiModel.Pivotal
+{
+    public class OnlineVerificationResponseModel
+    {
+        public bool HasAccess { get; set; }
+    }
+}

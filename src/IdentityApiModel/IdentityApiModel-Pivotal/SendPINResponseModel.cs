@@ -1,0 +1,7 @@
+namespace IdentityApiModel.Pivotal
+{
+    public class SendPINResponseModel
+    {
+        public NotificationMethodEnum? NotificationMethod { get; set; }
+    }
+}

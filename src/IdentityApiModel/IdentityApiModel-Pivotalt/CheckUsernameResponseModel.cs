@@ -1,0 +1,8 @@
+using IdentityApiModel.Accounts;
+
+namespace IdentityApiModel.Korona
+{
+    public class CheckUsernameResponseModel : IdentityApiModel.Accounts.CheckUsernameResponseModel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace IdentityApiModel.Rentador
+{
+    public class MonitoringModel
+    {
+        public string Token { get; set; }
+
+        public string Source { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace IdentityApiModel.SessionCache
+{
+    public class RefreshKeyModel
+    {
+        public string Key { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace IdentityApiModel.SessionCache
+{
+    public class RemoveKeyModel
+    {
+        public string Key { get; set; }
+    }
+}

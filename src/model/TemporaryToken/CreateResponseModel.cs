@@ -1,0 +1,7 @@
+namespace IdentityApiModel.TemporaryToken
+{
+    public class CreateResponseModel
+    {
+        public string Token { get; set; }
+    }
+}

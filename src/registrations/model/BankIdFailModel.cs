@@ -1,0 +1,8 @@
+namespace IdentityApiModel.Registrations
+{
+    public class BankIdFailModel
+    {
+        public string FormCode { get; set; }
+        public string Message { get; set; }
+    }
+}

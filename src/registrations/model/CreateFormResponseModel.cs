@@ -1,0 +1,11 @@
+using System;
+
+namespace IdentityApiModel.Registrations
+{
+    public class CreateFormResponseModel
+    {
+        public Guid Code { get; set; }
+        public bool IsAccountConfirmed { get; set; }
+        public string AccountName { get; set; } 
+    }
+}

@@ -1,0 +1,8 @@
+namespace IdentityApiModel.Registrations
+{
+    public class FinalRedirectModel
+    {
+        public string FormCode { get; set; }
+        public string RedirectUrl { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace IdentityApiModel.Registrations
+{
+    public class OnfidoCheckByApplicantResponseModel
+    {
+        public OnfidoCheckStateEnum? CheckState { get; set; }
+    }
+}

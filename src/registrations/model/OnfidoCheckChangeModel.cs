@@ -1,0 +1,7 @@
+namespace IdentityApiModel.Registrations
+{
+    public class OnfidoCheckChangeModel
+    {
+        public string CheckId { get; set; }
+    }
+}

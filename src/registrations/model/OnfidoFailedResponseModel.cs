@@ -1,0 +1,6 @@
+namespace IdentityApiModel.Registrations
+{
+    public class OnfidoFailedResponseModel
+    {
+    }
+}

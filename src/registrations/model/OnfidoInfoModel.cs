@@ -1,0 +1,8 @@
+namespace IdentityApiModel.Registrations
+{
+    public class OnfidoInfoModel
+    {
+        public string FormCode { get; set; }
+        public string Username { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace IdentityApiModel.Registrations
+{
+    public class ResendEmailModel
+    {
+        public string FormCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace IdentityApiModel.Registrations
+{
+    public class StartOnfidoResponseModel
+    {
+        public long OnfidoCheckId { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace IdentityApiModel.Registrations
+{
+    public class VerifyModel
+    {
+        public string FormCode { get; set; }
+        public RegistrationInfoModel ExtraUserInfo { get; set; }
+    }
+}
