@@ -51,7 +51,7 @@ namespace IdentityApiModel.ApiClients
         protected override async Task<ApiResponse<string>> GetTokenAsync()
         {
             // Make sure the token _exists and_ is valid.
-            if (innerApiResponseToken == null || innerApiResponseToken.IsSuccess == false || DateTime.Now > tokenValidTo)
+            if (innerApiResponseToken == null || innerApiResponseToken.IsSuccess == false || DateTime.UtcNow > tokenValidTo)
             {
                 innerApiResponseToken = await this.LoginAsync();
             }

@@ -78,7 +78,7 @@ namespace IdentityApiModel.ApiClients
             };
         }
 
-        protected async Task<ApiResponse<T>> CallGetApiAsync<T>(string methodPath, bool requireToken)
+        protected async Task<ApiResponse<T>> CallGetApiAsync<T>(string methodPath, bool requireToken = true)
         {
             try
             {
@@ -107,7 +107,7 @@ namespace IdentityApiModel.ApiClients
             }
         }
 
-        protected async Task<ApiResponse> CallPostApiAsync(string methodPath, string jsonContent, bool requireToken)
+        protected async Task<ApiResponse> CallPostApiAsync(string methodPath, string jsonContent, bool requireToken = true)
         {
             try
             {
@@ -138,7 +138,7 @@ namespace IdentityApiModel.ApiClients
             }
         }
 
-        protected async Task<ApiResponse<T>> CallPostApiAsync<T>(string methodPath, string jsonContent, bool requireToken)
+        protected async Task<ApiResponse<T>> CallPostApiAsync<T>(string methodPath, string jsonContent, bool requireToken = true)
         {
             try
             {

@@ -1,0 +1,8 @@
+namespace IdentityApiModel
+{
+    public enum VerificationMethodEnum
+    {
+        BankId,
+        Onfido
+    }
+}

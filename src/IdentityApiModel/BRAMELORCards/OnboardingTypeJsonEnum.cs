@@ -1,0 +1,8 @@
+namespace IdentityApiModel.BRAMELORCards
+{
+    public enum OnboardingTypeJsonEnum
+    {
+        Email,
+        Mobile
+    }
+}

@@ -1,0 +1,9 @@
+namespace IdentityApiModel.BRAMELORCards
+{
+    public enum RegistrationTypeEnum
+    {
+        Basic,
+        Light,
+        Full
+    }
+}

@@ -1,0 +1,7 @@
+namespace IdentityApiModel.Accounts
+{
+    public class ActivateAccountModel
+    {
+        public string Username { get; set; }
+    }
+}

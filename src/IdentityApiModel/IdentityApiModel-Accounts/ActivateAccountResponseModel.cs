@@ -1,0 +1,9 @@
+namespace IdentityApiModel.Accounts
+{
+    public class ActivateAccountResponseModel
+    {
+        public string Username { get; set; }
+
+        public string SSOId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace IdentityApiModel.Accounts
+{
+    public class CreateGPOnlineAgreementModel
+    {
+        public string Username { get; set; }
+    }
+}

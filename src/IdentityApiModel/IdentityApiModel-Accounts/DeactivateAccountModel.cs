@@ -1,0 +1,7 @@
+namespace IdentityApiModel.Accounts
+{
+    public class DeactivateAccountModel
+    {
+        public string Username { get; set; }
+    }
+}

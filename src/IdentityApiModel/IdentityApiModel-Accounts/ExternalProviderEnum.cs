@@ -1,0 +1,8 @@
+namespace IdentityApiModel.Accounts
+{
+    public enum ExternalProviderEnum
+    {
+        Pivotal,
+        BankId
+    }
+}

@@ -1,0 +1,7 @@
+namespace IdentityApiModel.Accounts
+{
+    public class IsActiveResponseModel
+    {
+        public bool IsActive { get; set; }
+    }
+}

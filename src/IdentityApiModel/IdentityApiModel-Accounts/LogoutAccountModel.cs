@@ -1,0 +1,7 @@
+namespace IdentityApiModel.Accounts
+{
+    public class LogoutAccountModel
+    {
+        public string Username { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace IdentityApiModel.Accounts
+{
+    public class RegisterInactiveModel
+    {
+        public string Username { get; set; }
+
+        public List<ClaimModel> ClaimList { get; set; }
+    }
+}

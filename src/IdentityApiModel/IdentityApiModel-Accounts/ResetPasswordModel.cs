@@ -1,0 +1,11 @@
+namespace IdentityApiModel.Accounts
+{
+    public class ResetPasswordModel
+    {
+        public string Username { get; set; }
+
+        public string Password { get; set; }
+
+        public string Token { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace IdentityApiModel.Accounts
+{
+    public class SendActivationEmailModel
+    {
+        public string Username { get; set; }
+    }
+}

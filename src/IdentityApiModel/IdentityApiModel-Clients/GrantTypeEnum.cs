@@ -1,0 +1,9 @@
+namespace IdentityApiModel.Clients
+{
+    public enum GrantTypeEnum
+    {
+        Implicit,
+        Code,
+        ClientCredentials
+    }
+}

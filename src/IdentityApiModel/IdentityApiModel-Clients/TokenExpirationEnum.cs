@@ -1,0 +1,8 @@
+namespace IdentityApiModel.Clients
+{
+    public enum TokenExpirationEnum
+    {
+        Sliding,
+        Absolute
+    }
+}

@@ -1,0 +1,8 @@
+namespace IdentityApiModel.MojeBRAMELOR
+{
+    public enum OnboardingTypeEnum
+    {
+        Email,
+        Mobile
+    }
+}

@@ -1,0 +1,8 @@
+namespace IdentityApiModel.Pivotal
+{
+    public enum ClientSiteEnum
+    {
+        MojeBRAMELOR,
+        BRAMELORPlus
+    }
+}

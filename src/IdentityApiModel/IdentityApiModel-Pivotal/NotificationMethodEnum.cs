@@ -1,0 +1,8 @@
+namespace IdentityApiModel.Pivotal
+{
+    public enum NotificationMethodEnum
+    {
+        Email,
+        Sms
+    }
+}

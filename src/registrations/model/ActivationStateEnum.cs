@@ -1,0 +1,8 @@
+namespace IdentityApiModel.Registrations
+{
+    public enum ActivationStateEnum
+    {
+        Activated,
+        AlreadyActive
+    }
+}

@@ -1,0 +1,13 @@
+namespace IdentityApiModel.Registrations
+{
+    public enum OnfidoCheckStateEnum
+    {
+        Created,
+        Started,
+        ReportReady,
+        Timeout,
+        Failed,
+        Passed,
+        NameMismatch
+    }
+}

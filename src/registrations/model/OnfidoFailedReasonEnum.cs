@@ -1,0 +1,8 @@
+namespace IdentityApiModel.Registrations
+{
+    public enum OnfidoFailedReasonEnum
+    {
+        Cancelled,
+        Error
+    }
+}

@@ -1,0 +1,9 @@
+namespace IdentityApiModel.Registrations
+{
+    public enum OnfidoInfoStateEnum
+    {
+        NotStarted,
+        Started,
+        Finished
+    }
+}

@@ -1,0 +1,9 @@
+namespace IdentityApiModel.Registrations
+{
+    public enum OnfidoProgressStateEnum
+    {
+        InProgress,
+        Passed,
+        Failed
+    }
+}

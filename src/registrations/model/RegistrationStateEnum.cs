@@ -1,0 +1,11 @@
+namespace IdentityApiModel.Registrations
+{
+    public enum RegistrationStateEnum
+    {
+        Created,
+        Verified,
+        Failed,
+        Activated,
+        Finished
+    }
+}

@@ -1,0 +1,8 @@
+namespace IdentityApiModel.Registrations
+{
+    public enum VerificationResultEnum
+    {
+        Success,
+        OtherAccount
+    }
+}
