@@ -13,9 +13,9 @@ namespace IdentityApiModel.Tests
         [Fact]
         public async Task ClientsAreReadByClientIdAndSitesListed()
         {
-            var mojeBramelor = await this.identityApi.GetClientByClientIdAsync(IdentityApiConstants.CLIENT_MOJE_BRAMELOR);
-            var eshop = await this.identityApi.GetClientByClientIdAsync(IdentityApiConstants.CLIENT_BRAMELOR_LEKARNA);
-            var sites = await this.identityApi.GetClientSitesAsync("cs-CZ");
+            var mojeBramelor = await identityApi.GetClientByClientIdAsync(IdentityApiConstants.CLIENT_MOJE_BRAMELOR);
+            var eshop = await identityApi.GetClientByClientIdAsync(IdentityApiConstants.CLIENT_BRAMELOR_LEKARNA);
+            var sites = await identityApi.GetClientSitesAsync("cs-CZ");
 
             Assert.Equal("Moje BRAMELOR", mojeBramelor.Payload.ClientName);
             Assert.Equal(GrantTypeEnum.Code, mojeBramelor.Payload.AllowedGrantTypes);
@@ -27,9 +27,9 @@ namespace IdentityApiModel.Tests
         [Fact]
         public async Task KnownSiteIsAUrlUnderAClientSite()
         {
-            Assert.True(await this.identityApi.CheckIsKnownSiteUrlAsync("https://moje.bramelor.test/dashboard?tab=1"));
-            Assert.True(await this.identityApi.CheckIsKnownSiteUrlAsync("https://eshop.bramelor.test/"));
-            Assert.False(await this.identityApi.CheckIsKnownSiteUrlAsync("https://evil.test/https://moje.bramelor.test/"));
+            Assert.True(await identityApi.CheckIsKnownSiteUrlAsync("https://moje.bramelor.test/dashboard?tab=1"));
+            Assert.True(await identityApi.CheckIsKnownSiteUrlAsync("https://eshop.bramelor.test/"));
+            Assert.False(await identityApi.CheckIsKnownSiteUrlAsync("https://evil.test/https://moje.bramelor.test/"));
         }
     }
 }

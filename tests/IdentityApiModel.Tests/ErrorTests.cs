@@ -15,8 +15,8 @@ namespace IdentityApiModel.Tests
         [Fact]
         public async Task MissingRecordAnswersNotFoundWithTheAreaCode()
         {
-            var grant = await this.identityApi.GetGrantByKeyAsync("no-such-grant");
-            var refresh = await this.identityApi.PostSessionCacheRefreshAsync("no-such-key");
+            var grant = await identityApi.GetGrantByKeyAsync("no-such-grant");
+            var refresh = await identityApi.PostSessionCacheRefreshAsync("no-such-key");
 
             Assert.False(grant.IsSuccess);
             Assert.Equal(HttpStatusCode.NotFound, grant.StatusCode);

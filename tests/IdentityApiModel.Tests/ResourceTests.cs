@@ -13,13 +13,13 @@ namespace IdentityApiModel.Tests
         [Fact]
         public async Task ResourcesAndScopesAreListedAndChosenByName()
         {
-            var resources = await this.identityApi.GetApiResourcesAsync();
-            var resourcesByNames = await this.identityApi.GetApiResourcesByNamesAsync(new List<string> { "identity_api", "eshop_api", "unknown" });
-            var resourcesByScopes = await this.identityApi.GetApiResourcesByScopesNamesAsync(new List<string> { "identity_api.write", "patient_api" });
-            var scopes = await this.identityApi.GetApiScopesAsync();
-            var scopesByNames = await this.identityApi.GetApiScopesByNamesAsync(new List<string> { "patient_api", "identity_api.read" });
-            var identityResources = await this.identityApi.GetIdentityResourcesAsync();
-            var identityResourcesByNames = await this.identityApi.GetIdentityResourcesByNamesAsync(new List<string> { "openid", "email" });
+            var resources = await identityApi.GetApiResourcesAsync();
+            var resourcesByNames = await identityApi.GetApiResourcesByNamesAsync(new List<string> { "identity_api", "eshop_api", "unknown" });
+            var resourcesByScopes = await identityApi.GetApiResourcesByScopesNamesAsync(new List<string> { "identity_api.write", "patient_api" });
+            var scopes = await identityApi.GetApiScopesAsync();
+            var scopesByNames = await identityApi.GetApiScopesByNamesAsync(new List<string> { "patient_api", "identity_api.read" });
+            var identityResources = await identityApi.GetIdentityResourcesAsync();
+            var identityResourcesByNames = await identityApi.GetIdentityResourcesByNamesAsync(new List<string> { "openid", "email" });
 
             Assert.Equal(new[] { "identity_api", "patient_api", "eshop_api" }, resources.Payload.Select(r => r.Name));
             Assert.Equal(new[] { "identity_api", "eshop_api" }, resourcesByNames.Payload.Select(r => r.Name));

@@ -14,11 +14,11 @@ namespace IdentityApiModel.Tests
         [Fact]
         public async Task TemporaryTokenValidatesForItsOwnIpAddressOnly()
         {
-            var created = await this.identityApi.PostTemporaryTokenCreateAsync(new CreateModel { Username = "alice@bramelor.test", IPAddress = "10.1.2.3", Language = "cs", Target = ApiConstants.REGISTRATION_TARGET_ESHOP, RedirectUrl = "https://eshop.bramelor.test/" });
-            var other = await this.identityApi.PostTemporaryTokenCreateAsync(new CreateModel { Username = "bob@bramelor.test", IPAddress = "10.9.9.9", Language = "en", Target = ApiConstants.REGISTRATION_TARGET_DEFAULT });
-            var valid = await this.identityApi.PostTemporaryTokenValidateAsync(new ValidateModel { Token = created.Payload.Token, IpAddress = "10.1.2.3" });
-            var otherIp = await this.identityApi.PostTemporaryTokenValidateAsync(new ValidateModel { Token = other.Payload.Token, IpAddress = "10.1.2.3" });
-            var unknown = await this.identityApi.PostTemporaryTokenValidateAsync(new ValidateModel { Token = "no-such-token", IpAddress = "10.1.2.3" });
+            var created = await identityApi.PostTemporaryTokenCreateAsync(new CreateModel { Username = "alice@bramelor.test", IPAddress = "10.1.2.3", Language = "cs", Target = ApiConstants.REGISTRATION_TARGET_ESHOP, RedirectUrl = "https://eshop.bramelor.test/" });
+            var other = await identityApi.PostTemporaryTokenCreateAsync(new CreateModel { Username = "bob@bramelor.test", IPAddress = "10.9.9.9", Language = "en", Target = ApiConstants.REGISTRATION_TARGET_DEFAULT });
+            var valid = await identityApi.PostTemporaryTokenValidateAsync(new ValidateModel { Token = created.Payload.Token, IpAddress = "10.1.2.3" });
+            var otherIp = await identityApi.PostTemporaryTokenValidateAsync(new ValidateModel { Token = other.Payload.Token, IpAddress = "10.1.2.3" });
+            var unknown = await identityApi.PostTemporaryTokenValidateAsync(new ValidateModel { Token = "no-such-token", IpAddress = "10.1.2.3" });
 
             Assert.NotEqual(created.Payload.Token, other.Payload.Token);
             Assert.Equal("alice@bramelor.test", valid.Payload.Username);
@@ -32,14 +32,14 @@ namespace IdentityApiModel.Tests
         [Fact]
         public async Task SessionCacheKeepsBytesByKeyUntilRemoved()
         {
-            Assert.True((await this.identityApi.PostSessionCacheSetAsync("session-a", new byte[] { 1, 2, 3 }, DateTimeOffset.UtcNow.AddHours(1), null, TimeSpan.FromMinutes(20))).IsSuccess);
-            await this.identityApi.PostSessionCacheSetAsync("session-b", new byte[] { 9 }, null, TimeSpan.FromHours(1), null);
+            Assert.True((await identityApi.PostSessionCacheSetAsync("session-a", new byte[] { 1, 2, 3 }, DateTimeOffset.UtcNow.AddHours(1), null, TimeSpan.FromMinutes(20))).IsSuccess);
+            await identityApi.PostSessionCacheSetAsync("session-b", new byte[] { 9 }, null, TimeSpan.FromHours(1), null);
 
-            Assert.Equal(new byte[] { 1, 2, 3 }, (await this.identityApi.GetSessionCacheForKeyAsync("session-a")).Payload);
-            Assert.True((await this.identityApi.PostSessionCacheRefreshAsync("session-a")).IsSuccess);
-            Assert.True((await this.identityApi.PostSessionCacheRemoveAsync("session-a")).IsSuccess);
-            Assert.Equal(HttpStatusCode.NotFound, (await this.identityApi.GetSessionCacheForKeyAsync("session-a")).StatusCode);
-            Assert.Equal(new byte[] { 9 }, (await this.identityApi.GetSessionCacheForKeyAsync("session-b")).Payload);
+            Assert.Equal(new byte[] { 1, 2, 3 }, (await identityApi.GetSessionCacheForKeyAsync("session-a")).Payload);
+            Assert.True((await identityApi.PostSessionCacheRefreshAsync("session-a")).IsSuccess);
+            Assert.True((await identityApi.PostSessionCacheRemoveAsync("session-a")).IsSuccess);
+            Assert.Equal(HttpStatusCode.NotFound, (await identityApi.GetSessionCacheForKeyAsync("session-a")).StatusCode);
+            Assert.Equal(new byte[] { 9 }, (await identityApi.GetSessionCacheForKeyAsync("session-b")).Payload);
         }
     }
 }
