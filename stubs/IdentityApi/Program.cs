@@ -408,7 +408,7 @@ VerifyResponseModel Verified(FormDataModel form)
         Target = form.Target, SourceUrl = form.SourceUrl, ReturnUrl = form.ReturnUrl, Email = form.Email
     };
 }
-OnfidoCheckModel LastCheck(FormDataModel form) => onfidoChecks.Values.Where(c => c.FormCode == form.Code).OrderBy(c => c.SysCreated).LastOrDefault();
+OnfidoCheckModel LastCheck(FormDataModel form) => onfidoChecks.Where(c => c.Value.FormCode == form.Code).OrderBy(c => c.Key).LastOrDefault().Value;
 
 app.MapPost("Registration/CreateForm", (CreateFormModel model) =>
 {

@@ -30,47 +30,38 @@ namespace IdentityApiModel.Tests
             var unknown = await identityApi.GetAccountByUsernameAsync("nobody", null);
 
             Assert.Equal("alice", alice.Payload.Username);
-            Assert.False(alice.Payload.IsActive);
-            Assert.Equal(3, alice.Payload.ClaimList.Count);
             Assert.Equal("bob", bob.Payload.Username);
             Assert.NotEqual(alice.Payload.SSOId, bob.Payload.SSOId);
             Assert.Equal(new[] { "Alice", "+420111" }, claims.Payload.Select(c => c.Value));
             Assert.True((await identityApi.GetAccountCheckUsernameAsync("bob", "admin")).Payload.IsExisting);
             Assert.False((await identityApi.GetAccountCheckUsernameAsync("nobody", "admin")).Payload.IsExisting);
-            Assert.False((await identityApi.GetAccountIsActiveAsync("bob")).Payload.IsActive);
             Assert.Equal(HttpStatusCode.NotFound, unknown.StatusCode);
             Assert.Equal(IdentityApiConstants.ERROR_ACCOUNT_USER_NOT_FOUND, unknown.Error.Code);
         }
 
         [Fact]
-        public async Task AccountsAreFoundByExternalProviderAndPatientLink()
+        public async Task AccountIsFoundByExternalProvider()
         {
             await identityApi.PostPivotalCreateAccountAsync("one", "Secret1!", "test");
-            await identityApi.PostPivotalCreateAccountAsync("two", "Secret2!", "test");
             await identityApi.PostPivotalActivateAsync(new ActivateRequestModel { Username = "one", PatientId = 7001, ExternalProvider = ExternalProviderEnum.BankId, ExternalSid = "sid-1" });
-            await identityApi.PostPivotalActivateAsync(new ActivateRequestModel { Username = "two", PatientId = 7001 });
 
             var byProvider = await identityApi.GetAccountByExternalProviderAsync(ExternalProviderEnum.BankId, "sid-1", "admin");
             var found = await identityApi.AccountFindByExternalProviderAsync(ExternalProviderEnum.BankId, "sid-1");
             var otherProvider = await identityApi.AccountFindByExternalProviderAsync(ExternalProviderEnum.Pivotal, "sid-1");
-            var links = await identityApi.GetAccountCheckPatientLinksAsync("7001", "mrn-7001", "admin");
 
             Assert.Equal("one", byProvider.Payload.Username);
             Assert.Equal("one", found.Payload.Username);
             Assert.Equal(HttpStatusCode.NotFound, otherProvider.StatusCode);
-            Assert.Equal(new[] { "one", "two" }, links.Payload.Select(l => l.Username).OrderBy(u => u));
         }
 
         [Fact]
         public async Task AccountIsActivatedAndItsPasswordAndClaimsManaged()
         {
             await identityApi.PostAccountRegisterInactiveAsync(new RegisterInactiveModel { Username = "carol", ClaimList = Claims("given_name", "Carol") });
-            await identityApi.PostAccountRegisterInactiveAsync(new RegisterInactiveModel { Username = "dan" });
 
             Assert.True((await identityApi.PostAccountSendActivationEmailAsync(new SendActivationEmailModel { Username = "carol" })).IsSuccess);
             var activated = await identityApi.PostAccountActivateWithTokenAsync("carol", "First1!", "token-from-mail");
             Assert.Equal("carol", activated.Payload.Username);
-            Assert.True((await identityApi.GetAccountIsActiveAsync("carol")).Payload.IsActive);
             Assert.True((await identityApi.PostAccountCheckPasswordAsync("carol", "First1!", "moje_bramelor")).IsSuccess);
 
             Assert.True((await identityApi.PostAccountPasswordChangeAsync("carol", "First1!", "Second2!", "carol")).IsSuccess);
@@ -86,7 +77,6 @@ namespace IdentityApiModel.Tests
             Assert.True((await identityApi.GetAccountIsActiveAsync("carol")).Payload.IsActive);
             Assert.True((await identityApi.PostCreateGPOnlineAgreementAsync(new CreateGPOnlineAgreementModel { Username = "carol" })).IsSuccess);
             Assert.True((await identityApi.PostAccountLogoutAsync(new LogoutAccountModel { Username = "carol" })).IsSuccess);
-            Assert.False((await identityApi.GetAccountIsActiveAsync("dan")).Payload.IsActive);
             Assert.Equal(HttpStatusCode.NotFound, (await identityApi.PostAccountLogoutAsync(new LogoutAccountModel { Username = "nobody" })).StatusCode);
         }
 

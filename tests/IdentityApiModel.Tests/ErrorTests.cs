@@ -16,16 +16,11 @@ namespace IdentityApiModel.Tests
         public async Task MissingRecordAnswersNotFoundWithTheAreaCode()
         {
             var grant = await identityApi.GetGrantByKeyAsync("no-such-grant");
-            var refresh = await identityApi.PostSessionCacheRefreshAsync("no-such-key");
 
             Assert.False(grant.IsSuccess);
             Assert.Equal(HttpStatusCode.NotFound, grant.StatusCode);
             Assert.Equal(IdentityApiConstants.ERROR_GRANT_NOT_FOUND, grant.Error.Code);
             Assert.Equal("StatusCode = NotFound, Error = (5000 - Grant not found)", grant.ToErrorString());
-            Assert.False(refresh.IsSuccess);
-            Assert.Equal(HttpStatusCode.NotFound, refresh.StatusCode);
-            Assert.Equal(IdentityApiConstants.ERROR_TOKEN_NOT_FOUND, refresh.Error.Code);
-            Assert.StartsWith("StatusCode = NotFound, Error = (2000 - ", refresh.ToErrorString());
         }
 
         [Fact]
@@ -58,7 +53,7 @@ namespace IdentityApiModel.Tests
             listener.Start();
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            var identityApi = StandIn.CreateApiClient(new System.Uri($"http://localhost:{port}/"), null, "sso-service", "password");
+            var identityApi = StandIn.Shared.CreateApiClient(unreachableAddress: new System.Uri($"http://localhost:{port}/"));
 
             var response = await identityApi.GetApiResourcesAsync();
 

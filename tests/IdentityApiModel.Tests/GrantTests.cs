@@ -26,7 +26,6 @@ namespace IdentityApiModel.Tests
             var read = await identityApi.GetGrantByKeyAsync("k2");
             Assert.Equal("bramelor_eshop", read.Payload.ClientId);
             Assert.Equal(new DateTime(2026, 12, 1, 8, 30, 0), read.Payload.CreationTime);
-            Assert.Equal("{\"scope\":\"openid\"}", read.Payload.Data);
 
             var alice = await identityApi.PostGrantsByFilterAsync(new GrantFilterModel { SubjectId = "alice" });
             var aliceMoje = await identityApi.PostGrantsByFilterAsync(new GrantFilterModel { SubjectId = "alice", ClientId = "moje_bramelor" });

@@ -27,26 +27,21 @@ namespace IdentityApiModel.Tests
             }));
         }
 
-        public BaseIdentityApiClient CreateApiClient(DelegatingHandler handler = null, string password = null)
+        /// <param name="unreachableAddress">Where given, the client calls it instead of the stand-in.</param>
+        public BaseIdentityApiClient CreateApiClient(DelegatingHandler handler = null, string password = null, Uri unreachableAddress = null)
         {
-            var server = this.Server;
             var account = this.Services.GetRequiredService<IConfiguration>().GetSection("ServiceAccount");
-            return CreateApiClient(server.BaseAddress, () => server.CreateHandler(), account["Username"], password ?? account["Password"], handler);
-        }
-
-        public static BaseIdentityApiClient CreateApiClient(Uri baseAddress, Func<HttpMessageHandler> primaryHandler, string username, string password, DelegatingHandler handler = null)
-        {
             var services = new ServiceCollection();
             services.AddLogging();
             services.AddSingleton<IConfiguration>(new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string>
             {
-                [$"{BaseIdentityApiClient.CONFIG_SECTION_NAME}:Username"] = username,
-                [$"{BaseIdentityApiClient.CONFIG_SECTION_NAME}:Password"] = password
+                [$"{BaseIdentityApiClient.CONFIG_SECTION_NAME}:Username"] = account["Username"],
+                [$"{BaseIdentityApiClient.CONFIG_SECTION_NAME}:Password"] = password ?? account["Password"]
             }).Build());
-            var httpClient = services.AddHttpClient(BaseIdentityApiClient.CLIENT_NAME, client => client.BaseAddress = baseAddress);
-            if (primaryHandler != null)
+            var httpClient = services.AddHttpClient(BaseIdentityApiClient.CLIENT_NAME, client => client.BaseAddress = unreachableAddress ?? this.Server.BaseAddress);
+            if (unreachableAddress == null)
             {
-                httpClient.ConfigurePrimaryHttpMessageHandler(primaryHandler);
+                httpClient.ConfigurePrimaryHttpMessageHandler(() => this.Server.CreateHandler());
             }
             if (handler != null)
             {

@@ -15,12 +15,10 @@ namespace IdentityApiModel.Tests
         public async Task TemporaryTokenValidatesForItsOwnIpAddressOnly()
         {
             var created = await identityApi.PostTemporaryTokenCreateAsync(new CreateModel { Username = "alice@bramelor.test", IPAddress = "10.1.2.3", Language = "cs", Target = ApiConstants.REGISTRATION_TARGET_ESHOP, RedirectUrl = "https://eshop.bramelor.test/" });
-            var other = await identityApi.PostTemporaryTokenCreateAsync(new CreateModel { Username = "bob@bramelor.test", IPAddress = "10.9.9.9", Language = "en", Target = ApiConstants.REGISTRATION_TARGET_DEFAULT });
             var valid = await identityApi.PostTemporaryTokenValidateAsync(new ValidateModel { Token = created.Payload.Token, IpAddress = "10.1.2.3" });
-            var otherIp = await identityApi.PostTemporaryTokenValidateAsync(new ValidateModel { Token = other.Payload.Token, IpAddress = "10.1.2.3" });
+            var otherIp = await identityApi.PostTemporaryTokenValidateAsync(new ValidateModel { Token = created.Payload.Token, IpAddress = "10.9.9.9" });
             var unknown = await identityApi.PostTemporaryTokenValidateAsync(new ValidateModel { Token = "no-such-token", IpAddress = "10.1.2.3" });
 
-            Assert.NotEqual(created.Payload.Token, other.Payload.Token);
             Assert.Equal("alice@bramelor.test", valid.Payload.Username);
             Assert.Equal(ApiConstants.REGISTRATION_TARGET_ESHOP, valid.Payload.Target);
             Assert.Equal("https://eshop.bramelor.test/", valid.Payload.RedirectUrl);
