@@ -54,6 +54,12 @@ IResult NotFound(int code, string message) => Error(StatusCodes.Status404NotFoun
 IResult BadRequest(int code, string message) => Error(StatusCodes.Status400BadRequest, code, message);
 string NewToken() => Convert.ToHexString(RandomNumberGenerator.GetBytes(16));
 List<string> Split(string names) => (names ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).ToList();
+List<T> ByNames<T>(List<T> items, string names, Func<T, string> name)
+{
+    var wanted = Split(names);
+    return items.Where(i => wanted.Contains(name(i))).ToList();
+}
+IResult Reply(object result) => result as IResult ?? Results.Ok(result);
 
 // LOGIN: a JWT signed with a key made at start; every other route needs it as a bearer token
 
@@ -119,12 +125,16 @@ app.MapPost("Grant/Remove", (RemoveModel filter) =>
 // API RESOURCES, API SCOPES, IDENTITY RESOURCES
 
 app.MapGet("ApiResource", () => apiResources);
-app.MapGet("ApiResource/ByNames", (string names) => apiResources.Where(r => Split(names).Contains(r.Name)).ToList());
-app.MapGet("ApiResource/ByScopeNames", (string names) => apiResources.Where(r => r.ApiScopeList.Intersect(Split(names)).Any()).ToList());
+app.MapGet("ApiResource/ByNames", (string names) => ByNames(apiResources, names, r => r.Name));
+app.MapGet("ApiResource/ByScopeNames", (string names) =>
+{
+    var scopeNames = Split(names);
+    return apiResources.Where(r => r.ApiScopeList.Intersect(scopeNames).Any()).ToList();
+});
 app.MapGet("ApiScope", () => apiScopes);
-app.MapGet("ApiScope/ByNames", (string names) => apiScopes.Where(s => Split(names).Contains(s.Name)).ToList());
+app.MapGet("ApiScope/ByNames", (string names) => ByNames(apiScopes, names, s => s.Name));
 app.MapGet("IdentityResource", () => identityResources);
-app.MapGet("IdentityResource/ByNames", (string names) => identityResources.Where(r => Split(names).Contains(r.Name)).ToList());
+app.MapGet("IdentityResource/ByNames", (string names) => ByNames(identityResources, names, r => r.Name));
 
 // SESSION CACHE
 
@@ -168,8 +178,7 @@ IResult WithAccount(string username, Func<Account, object> action, int notFoundC
     {
         return NotFound(notFoundCode, "Account not found");
     }
-    var result = action(account);
-    return result as IResult ?? Results.Ok(result);
+    return Reply(action(account));
 }
 IResult Done() => Results.Ok();
 void Mail(string what, string username, string value) => Console.WriteLine($"[stand-in mail] {what} for {username}: {value}");
@@ -244,6 +253,7 @@ void SetConsent(Account account, string type, bool value)
     account.Claims.Add(new ClaimModel { Type = type, Value = value ? IdentityApiConstants.VALUE_TRUE : IdentityApiConstants.VALUE_FALSE });
 }
 OnboardingInfoResponseJsonModel Card(string hash) => cards.FirstOrDefault(c => c.AuthenticationHash == hash);
+bool IsIssuedPin(OnboardingInfoResponseJsonModel card, string pin) => card != null && pins.TryGetValue(card.AuthenticationHash, out var issued) && issued == pin;
 IResult IssuePin(OnboardingInfoResponseJsonModel card, int notFoundCode, Func<string, object> reply = null)
 {
     if (card == null)
@@ -262,7 +272,7 @@ IResult Onboard(string hash, string pin, string username, string password, List<
     {
         return NotFound(hashCode, "Card not found");
     }
-    if (!pins.TryGetValue(hash, out var issued) || issued != pin)
+    if (!IsIssuedPin(card, pin))
     {
         return BadRequest(pinCode, "Invalid PIN");
     }
@@ -297,8 +307,7 @@ app.MapPost("Pivotal/CreateLink2F", (IdentityApiModel.Pivotal.CreateLinkModel mo
 app.MapPost("Pivotal/CreateAccount", (CreateAccountRequestModel model) => new CreateAccountResponseModel { AccountId = Create(model.Username, model.Password, true).SSOId });
 app.MapPost("Pivotal/Activate", (ActivateWithPINRequestModel model) => WithAccount(model.Username, a =>
 {
-    var card = cards.FirstOrDefault(c => c.PatientId == model.PatientId);
-    if (model.PIN != null && (card == null || !pins.TryGetValue(card.AuthenticationHash, out var pin) || pin != model.PIN))
+    if (model.PIN != null && !IsIssuedPin(cards.FirstOrDefault(c => c.PatientId == model.PatientId), model.PIN))
     {
         return BadRequest(IdentityApiConstants.ERROR_PIV_HASH_OR_PIN_INVALID, "Invalid PIN");
     }
@@ -387,15 +396,18 @@ IResult WithForm(string formCode, Func<FormDataModel, object> action)
     {
         return NotFound(IdentityApiConstants.ERROR_REG_FORM_NOT_FOUND, "Registration form not found");
     }
-    var result = action(form);
-    return result as IResult ?? Results.Ok(result);
+    return Reply(action(form));
 }
 IResult WithCheck(Func<OnfidoCheckModel, bool> match, Func<OnfidoCheckModel, object> action) => onfidoChecks.Values.FirstOrDefault(match) is OnfidoCheckModel check
-    ? Results.Ok(action(check)) : NotFound(IdentityApiConstants.ERROR_REG_FORM_NOT_FOUND, "Onfido check not found");
+    ? Reply(action(check)) : NotFound(IdentityApiConstants.ERROR_REG_FORM_NOT_FOUND, "Onfido check not found");
+void SetCheckState(OnfidoCheckModel check, OnfidoCheckStateEnum state)
+{
+    check.CheckState = state;
+    check.CheckDoneTime = check.IsFinished() ? DateTime.UtcNow : null;
+}
 IResult MoveCheck(string checkId, OnfidoCheckStateEnum state) => WithCheck(c => c.CheckId == checkId, c =>
 {
-    c.CheckState = state;
-    c.CheckDoneTime = c.IsFinished() ? DateTime.UtcNow : null;
+    SetCheckState(c, state);
     return null;
 });
 VerifyResponseModel Verified(FormDataModel form)
@@ -514,8 +526,7 @@ app.MapPost("Registration/OnfidoCheckFailed", (OnfidoCheckFailedModel model) =>
     MoveCheck(model.CheckId, model.IsNameMismatch ? OnfidoCheckStateEnum.NameMismatch : OnfidoCheckStateEnum.Failed));
 app.MapPost("Registration/OnfidoSuccess", (OnfidoCheckSuccessModel model) => WithCheck(c => c.CheckId == model.CheckId, c =>
 {
-    c.CheckState = OnfidoCheckStateEnum.Passed;
-    c.CheckDoneTime = DateTime.UtcNow;
+    SetCheckState(c, OnfidoCheckStateEnum.Passed);
     var form = forms[c.FormCode];
     form.VerifiedInfo = new RegistrationInfoModel
     {
@@ -526,8 +537,7 @@ app.MapPost("Registration/OnfidoSuccess", (OnfidoCheckSuccessModel model) => Wit
 }));
 app.MapPost("Registration/OnfidoFailed", (OnfidoFailedModel model) => WithForm(model.FormCode, f => WithCheck(c => c == onfidoChecks.GetValueOrDefault(model.CheckId), c =>
 {
-    c.CheckState = OnfidoCheckStateEnum.Failed;
-    c.CheckDoneTime = DateTime.UtcNow;
+    SetCheckState(c, OnfidoCheckStateEnum.Failed);
     f.State = RegistrationStateEnum.Failed;
     return new OnfidoFailedResponseModel();
 })));
@@ -536,15 +546,19 @@ app.MapPost("Registration/OnfidoInfo", (OnfidoInfoModel model) => WithForm(model
     State = LastCheck(f) is not OnfidoCheckModel check ? OnfidoInfoStateEnum.NotStarted : check.IsFinished() ? OnfidoInfoStateEnum.Finished : OnfidoInfoStateEnum.Started,
     FormCode = f.Code.ToString(), SourceUrl = f.SourceUrl, Firstname = f.UserInfo?.Firstname, Surname = f.UserInfo?.Lastname, IsOnfidoMobile = f.IsOnfidoMobile
 }));
-app.MapPost("Registration/OnfidoProgress", (OnfidoProgressModel model) => WithForm(model.FormCode, f => new OnfidoProgressResponseModel
+app.MapPost("Registration/OnfidoProgress", (OnfidoProgressModel model) => WithForm(model.FormCode, f =>
 {
-    State = LastCheck(f)?.CheckState switch
+    var check = LastCheck(f);
+    return new OnfidoProgressResponseModel
     {
-        OnfidoCheckStateEnum.Passed => OnfidoProgressStateEnum.Passed,
-        OnfidoCheckStateEnum.Failed or OnfidoCheckStateEnum.NameMismatch => OnfidoProgressStateEnum.Failed,
-        _ => OnfidoProgressStateEnum.InProgress
-    },
-    SourceUrl = f.SourceUrl, ApplicantId = LastCheck(f)?.ApplicantId, FormCode = f.Code.ToString()
+        State = check?.CheckState switch
+        {
+            OnfidoCheckStateEnum.Passed => OnfidoProgressStateEnum.Passed,
+            OnfidoCheckStateEnum.Failed or OnfidoCheckStateEnum.NameMismatch => OnfidoProgressStateEnum.Failed,
+            _ => OnfidoProgressStateEnum.InProgress
+        },
+        SourceUrl = f.SourceUrl, ApplicantId = check?.ApplicantId, FormCode = f.Code.ToString()
+    };
 }));
 app.MapGet("Registration/OnfidoCheckByApplicantId", (string formcode, string applicantId) => WithForm(formcode, f =>
     new OnfidoCheckByApplicantResponseModel { CheckState = onfidoChecks.Values.FirstOrDefault(c => c.FormCode == f.Code && c.ApplicantId == applicantId)?.CheckState }));
