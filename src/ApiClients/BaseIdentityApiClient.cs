@@ -696,7 +696,7 @@ namespace IdentityApiModel.ApiClients
             var gettingClientSites = await this.GetClientSitesAsync(language);
             if (gettingClientSites.IsSuccess)
             {
-                bool isSite = gettingClientSites.Payload.Any(item => url.StartsWith(item.Url));
+                bool isSite = gettingClientSites.Payload.Any(item => url.StartsWith(item.Url, StringComparison.Ordinal));
                 return isSite;
             }
             else
@@ -711,7 +711,7 @@ namespace IdentityApiModel.ApiClients
 
         public async Task<ApiResponse<EmailModel>> GetMojeBRAMELOREmailAsync(string hash)
         {
-            return await this.CallGetApiAsync<EmailModel>($"MojeBRAMELOR/Email?hash={hash}");
+            return await this.CallGetApiAsync<EmailModel>($"MojeBRAMELOR/Email?hash={WebUtility.UrlEncode(hash)}");
         }
 
         public async Task<ApiResponse> PostMojeBRAMELORSendPinAsync(string hash, string email, string source)

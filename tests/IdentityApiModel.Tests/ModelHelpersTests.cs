@@ -23,7 +23,7 @@ namespace IdentityApiModel.Tests
 
             Assert.Equal("a b ", new List<string> { "a", "b" }.ToLogString());
             Assert.Equal("", ((List<string>)null).ToLogString());
-            Assert.Equal("k-1x-2", new Dictionary<string, int> { ["k"] = 1, ["x"] = 2 }.ToLogString());
+            Assert.Equal("k-1 x-2 ", new Dictionary<string, int> { ["k"] = 1, ["x"] = 2 }.ToLogString());
             Assert.Equal("Group\n", LogUtils.GetGroupTitle("Group"));
             Assert.Equal("\tkey: 5\n", LogUtils.GetItemInfo("key", 5));
             Assert.Equal("\tkey: v", LogUtils.GetItemInfo("key", "v", false));

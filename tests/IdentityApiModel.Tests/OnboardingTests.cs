@@ -32,8 +32,8 @@ namespace IdentityApiModel.Tests
             Assert.NotNull((await identityApi.PostPivotalCreateAccountAsync("piv.eva", "Eva1!", "test")).Payload.AccountId);
             Assert.Equal(NotificationMethodEnum.Sms, (await identityApi.PostPivotalSendPINAsync(new SendPINRequestModel { PatientId = 1003, NotificationMethod = NotificationMethodEnum.Sms })).Payload.NotificationMethod);
             Assert.NotNull((await identityApi.PostPivotalCreateLinkAsync("piv.eva", "hash-eva", await Pin("hash-eva"), null, "test")).Payload);
-            Assert.True((await identityApi.PostPivotalCreateLinkAsync(new Pivotal.CreateLinkModel { Username = "piv.jana2", Hash = "hash-karel", PIN = await Pin("hash-karel") })).IsSuccess);
-            Assert.True((await identityApi.PostPivotalCreateLink2FAsync("piv.petr", "hash-karel", await Pin("hash-karel"), "test")).IsSuccess);
+            Assert.True((await identityApi.PostPivotalCreateLinkAsync(new Pivotal.CreateLinkModel { Username = "piv.jana2", Hash = "hash+karel", PIN = await Pin("hash+karel") })).IsSuccess);
+            Assert.True((await identityApi.PostPivotalCreateLink2FAsync("piv.petr", "hash+karel", await Pin("hash+karel"), "test")).IsSuccess);
 
             Assert.Equal("Jana", Assert.Single((await identityApi.GetAccountByUsernameAsync("piv.jana", null)).Payload.ClaimList).Value);
             Assert.Contains("piv.jana", await Links(1001));
@@ -65,17 +65,17 @@ namespace IdentityApiModel.Tests
         public async Task MojeBramelorOnboardingRegistersThenLinksWithConsents()
         {
             const string karel = "karel.novy@bramelor.test";
-            Assert.Equal(karel, (await identityApi.GetMojeBRAMELOREmailAsync("hash-karel")).Payload.Email);
-            Assert.True((await identityApi.PostMojeBRAMELORSendPinAsync("hash-karel", karel, "test")).IsSuccess);
-            var onboarding = (await identityApi.PostMojeBRAMELOROnboardingAsync("hash-karel", null, true)).Payload;
+            Assert.Equal(karel, (await identityApi.GetMojeBRAMELOREmailAsync("hash+karel")).Payload.Email);
+            Assert.True((await identityApi.PostMojeBRAMELORSendPinAsync("hash+karel", karel, "test")).IsSuccess);
+            var onboarding = (await identityApi.PostMojeBRAMELOROnboardingAsync("hash+karel", null, true)).Payload;
             Assert.Equal(OnboardingActionEnum.Register, onboarding.OnboardingAction);
             Assert.Equal(OnboardingTypeEnum.Email, onboarding.OnboardingType);
 
-            Assert.True((await identityApi.PostMojeBRAMELORRegistrationAsync("hash-karel", onboarding.PIN, "Karel1!", true, false, true)).IsSuccess);
-            Assert.Equal(OnboardingActionEnum.Link, (await identityApi.PostMojeBRAMELOROnboardingAsync("hash-karel", null, false)).Payload.OnboardingAction);
+            Assert.True((await identityApi.PostMojeBRAMELORRegistrationAsync("hash+karel", onboarding.PIN, "Karel1!", true, false, true)).IsSuccess);
+            Assert.Equal(OnboardingActionEnum.Link, (await identityApi.PostMojeBRAMELOROnboardingAsync("hash+karel", null, false)).Payload.OnboardingAction);
             Assert.True((await identityApi.PostMojeBRAMELORRegister2FAsync("moje.petr", "hash-petr", await Pin("hash-petr"), "Petr1!", true, true, true, "test")).IsSuccess);
             Assert.True((await identityApi.PostMojeBRAMELORCreateLink2FAsync("moje.petr", "hash-jana", await Pin("hash-jana"), false, true, false, "test")).IsSuccess);
-            Assert.True((await identityApi.PostActivateCardByHashOnlyAsync("hash-karel")).IsSuccess);
+            Assert.True((await identityApi.PostActivateCardByHashOnlyAsync("hash+karel")).IsSuccess);
 
             var consents = new List<string> { IdentityApiConstants.CLAIM_BRAMELOR_CONSENT_GENERAL, IdentityApiConstants.CLAIM_BRAMELOR_CONSENT_MARKETING };
             Assert.Equal(new[] { "true", "false" }, (await identityApi.GetAccountClaimsAsync(karel, consents, null)).Payload.Select(c => c.Value));

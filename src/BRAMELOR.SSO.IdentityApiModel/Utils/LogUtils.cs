@@ -31,6 +31,7 @@ namespace IdentityApiModel.Utils
                     sb.Append(item.Key);
                     sb.Append("-");
                     sb.Append(item.Value);
+                    sb.Append(" ");
                 }
             }
 
