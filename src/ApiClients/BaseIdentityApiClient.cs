@@ -696,8 +696,7 @@ namespace IdentityApiModel.ApiClients
             var gettingClientSites = await this.GetClientSitesAsync(language);
             if (gettingClientSites.IsSuccess)
             {
-                bool isSite = gettingClientSites.Payload.Any(item => url.StartsWith(item.Url, StringComparison.Ordinal));
-                return isSite;
+                return gettingClientSites.Payload.Any(item => url.StartsWith(item.Url, StringComparison.Ordinal));
             }
             else
             {

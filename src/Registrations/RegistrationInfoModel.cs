@@ -19,11 +19,9 @@ namespace IdentityApiModel.Registrations
 
         public override string ToString()
         {
-            String s = $"[Firstname='{Firstname}';Lastname='{Lastname}';DateOfBirth='{DateOfBirth}';Gender='{Gender}';PostCode='{PostCode}';" 
+            return $"[Firstname='{Firstname}';Lastname='{Lastname}';DateOfBirth='{DateOfBirth}';Gender='{Gender}';PostCode='{PostCode}';" 
                 + "PhoneCode='" + PhoneCode + "';PhoneNumber='" + PhoneNumber + "';PersonalNumber='" + PersonalNumber + "';Street='" + Street 
                 + "';City='" + City + "';BenefitCardNumber='" + BenefitCardNumber + "';PromoCode='" + PromoCode +"';]";
-
-            return s;
         }
     }
 }
